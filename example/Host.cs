@@ -12,18 +12,17 @@ using UnityEngine.UI;
 public static class Host
 {
     static HashSet<GameObject> shown = new HashSet<GameObject>();
-    static string shownScene;
-    static int urlsShown, adsShown;
+    static int loads, loadsShown, urlsShown, adsShown;
 
     public static string Start(string scene = "GamePlay", bool handheld = false)
     {
         Engine.Reset();
         SystemInfo.deviceType = handheld ? DeviceType.Handheld : DeviceType.Desktop;
-        Engine.sceneBuilder = Scenes.Build;
+        Engine.sceneBuilder = name => { loads++; Scenes.Build(name); };
         Scenes.RegisterPrefabs();
         Scenes.MakeBGM();
         Application.LoadLevel(scene);
-        shownScene = null; urlsShown = adsShown = 0;
+        loadsShown = -1; urlsShown = adsShown = 0;
         Engine.Step();
         return Status();
     }
@@ -88,7 +87,7 @@ public static class Host
         if (scroller != null) parts.Add("scroll=\"" + string.Join("|", scroller.GetComponentsInChildren<Text>().Select(t => t.text)) + "\"");
 
         var now = new HashSet<GameObject>(Engine.objects.Where(g => g.activeInHierarchy));
-        if (shownScene == Application.loadedLevelName)
+        if (loadsShown == loads)
         {
             string Names(IEnumerable<GameObject> set) => string.Join(",", set.Where(g => g.transform.parent == null || !set.Contains(g.transform.parent.gameObject)).Select(g => g.name));
             var appeared = now.Where(g => !shown.Contains(g)).ToList();
@@ -97,7 +96,7 @@ public static class Host
             if (gone.Count > 0) parts.Add("gone=" + Names(gone));
         }
         shown = now;
-        shownScene = Application.loadedLevelName;
+        loadsShown = loads;
         foreach (var url in Application.openedURLs.Skip(urlsShown)) parts.Add("url=" + url);
         urlsShown = Application.openedURLs.Count;
         if (Advertisement.shownCount > adsShown) parts.Add("ad shown");

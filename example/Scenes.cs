@@ -119,7 +119,7 @@ public static class Scenes
         var mainCanvas = Make("MainCanvas", 0, 0);
         var item = Animated(Make("ItemIcon", 0, 0, mainCanvas));
         Add<Text>(Make("ItemCount", 0, 0, item));
-        foreach (var indicator in new[] { "RedGem", "YellowGem", "GreenGem", "Jail", "Heart1", "Heart2", "Heart3" })
+        foreach (var indicator in new[] { "RedIndicator", "YellowIndicator", "GreenIndicator", "Jail", "Heart1", "Heart2", "Heart3" })
             Animated(Make(indicator, 0, 0, mainCanvas));
         var scroller = Animated(Make("CanvasScroller", 0, 0));
         Add<CanvasScroll>(scroller);

@@ -36,8 +36,7 @@ namespace UnityEngine
         {
             frameCount++;
             Time.time = frameCount * Time.deltaTime;
-            foreach (var s in Running().Where(s => !s.started).ToList())
-                if (s.enabled && s.gameObject.activeInHierarchy) { s.started = true; s.Send("Start"); }
+            StartScripts();
             foreach (var s in Running().Where(s => s.started)) s.Send("FixedUpdate");
             Physics2D.Step();
             foreach (var s in Running().Where(s => s.started)) s.Send("Update");
@@ -46,6 +45,13 @@ namespace UnityEngine
                     if (s.coroutines.Contains(r) && Time.time + 1e-4f >= r.wakeAt) Advance(s, r);
             Input.EndFrame();
             if (pendingLevel != null) LoadPending();
+        }
+
+        // Start, once, for each enabled script on an active object before its first update.
+        static void StartScripts()
+        {
+            foreach (var s in Running().Where(s => !s.started).ToList())
+                if (s.enabled && s.gameObject.activeInHierarchy) { s.started = true; s.Send("Start"); }
         }
 
         internal static void Advance(MonoBehaviour owner, Routine r)
@@ -63,6 +69,7 @@ namespace UnityEngine
             sceneBuilder?.Invoke(level);
             Application.loadedLevelName = level;
             foreach (var s in Scripts()) s.Send("OnLevelWasLoaded");
+            StartScripts();
         }
     }
 
@@ -178,8 +185,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
-        public static void InitState(int seed) => generator = new System.Random(seed);
+        static readonly System.Random generator = new System.Random();
         public static int Range(int min, int max) => generator.Next(min, max);
         public static float value => (float)generator.NextDouble();
     }

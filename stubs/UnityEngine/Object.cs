@@ -169,7 +169,8 @@ namespace UnityEngine
         internal void Send(string message, params object[] args)
         {
             var m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null) m.Invoke(this, m.GetParameters().Length == args.Length ? args : new object[0]);
+            try { m?.Invoke(this, m.GetParameters().Length == args.Length ? args : new object[0]); }
+            catch (TargetInvocationException e) { print(e.InnerException); } // logged, and the frame goes on, as in Unity
         }
     }
 
