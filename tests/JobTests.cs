@@ -291,11 +291,15 @@ public class JobTests : Play
         Assert.True(Obj("birdOrb").transform.position.x < orb.x);
         Run("60");
         Assert.True(Obj("ShootBird").transform.position.x < 78f);
-        bool orbVanished = false, rockDropped = false, rockBack = false;
+        bool orbVanished = false, rockDropped = false, rockBack = false, orbWasOut = Obj("birdOrb").activeSelf;
+        int shotAt = 0;
         for (int i = 0; i < 300; i++)
         {
             Run("1");
-            orbVanished |= !Obj("birdOrb").activeSelf && (Obj("birdOrb").transform.position - PlayerAt).magnitude < 0.1f;
+            bool orbOut = Obj("birdOrb").activeSelf;
+            if (orbOut && !orbWasOut) shotAt = Engine.frameCount;
+            orbVanished |= orbWasOut && !orbOut && Engine.frameCount - shotAt < 100 && (Obj("birdOrb").transform.position - PlayerAt).magnitude < 0.1f;
+            orbWasOut = orbOut;
             var rock = Obj("Rock").transform.position;
             rockDropped |= rock.y < 0.71f;
             rockBack |= rockDropped && rock.x == 84f && rock.y == 2.5f;
