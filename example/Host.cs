@@ -40,8 +40,9 @@ public static class Host
             Engine.Step();
             return Status();
         }
-        int frames = int.TryParse(words[^1], out var n) ? n : 1;
-        Input.Hold(words.Take(int.TryParse(words[^1], out _) ? words.Length - 1 : words.Length).ToArray());
+        bool counted = int.TryParse(words[^1], out var frames);
+        Input.Hold(counted ? words[..^1] : words);
+        if (!counted) frames = 1;
         for (int i = 0; i < frames && !Application.quitRequested; i++) Engine.Step();
         Input.Hold();
         return Status();

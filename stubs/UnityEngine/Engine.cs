@@ -87,7 +87,7 @@ namespace UnityEngine
     public static class Time
     {
         public const float deltaTime = 0.02f;
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     public static class Input

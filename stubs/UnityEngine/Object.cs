@@ -88,7 +88,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool isPrefab;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; }

@@ -97,9 +97,9 @@ namespace UnityEngine
                     var normal = dx < dy ? new Vector2(pa.x >= pb.x ? 1 : -1, 0) : new Vector2(0, pa.y >= pb.y ? 1 : -1);
                     float depth = Math.Max(Math.Min(dx, dy), 0);
                     bool moveA = Dynamic(rbA), moveB = Dynamic(rbB);
-                    float shareA = moveA && moveB ? 0.5f : 1f;
-                    if (moveA) PushOut(rbA, normal, depth * shareA);
-                    if (moveB) PushOut(rbB, -normal, depth * (moveA ? 0.5f : 1f));
+                    float share = moveA && moveB ? 0.5f : 1f;
+                    if (moveA) PushOut(rbA, normal, depth * share);
+                    if (moveB) PushOut(rbB, -normal, depth * share);
                     string message = isNew ? "OnCollisionEnter2D" : "OnCollisionStay2D";
                     var toA = new Collision2D { gameObject = b.gameObject, contacts = new[] { new ContactPoint2D { normal = normal } } };
                     var toB = new Collision2D { gameObject = a.gameObject, contacts = new[] { new ContactPoint2D { normal = -normal } } };
