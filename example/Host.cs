@@ -54,7 +54,8 @@ public static class Host
         {
             var m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
             if (m == null || m.GetParameters().Length != arguments.Length) continue;
-            m.Invoke(script, m.GetParameters().Select((p, i) => Convert(arguments[i], p.ParameterType)).ToArray());
+            try { m.Invoke(script, m.GetParameters().Select((p, i) => Convert(arguments[i], p.ParameterType)).ToArray()); }
+            catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); } // logged, as Unity logs a button's error
         }
     }
 
