@@ -58,12 +58,14 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
+            {
+                if (t == typeof(MonoBehaviour)) continue; // a copy starts with no coroutines and is not started
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (t == typeof(MonoBehaviour)) continue;
                     var value = f.GetValue(from);
                     f.SetValue(to, value != null && map.TryGetValue(value, out var mapped) ? mapped : value);
                 }
+            }
         }
 
         public static void Destroy(Object obj)
