@@ -34,8 +34,9 @@ public static class Host
         if (words.Length == 0) return Status();
         if (words[0] == "click")
         {
-            var target = words.Length > 2 ? GameObject.Find(words[1]) : null;
+            var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
             if (target == null) return Status() + " (no active object " + (words.Length > 1 ? words[1] : "") + ")";
+            if (words.Length < 3) return Status() + " (no method given for " + words[1] + ")";
             Click(target, words[2], words.Skip(3).ToArray());
             Engine.Step();
             return Status();

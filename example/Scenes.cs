@@ -67,13 +67,13 @@ public static class Scenes
 
     public static void Build(string name)
     {
-        if (name.StartsWith("Act")) Level(); else Menu();
+        if (name.StartsWith("Act")) Level(); else Menu(name);
     }
 
-    static void Menu()
+    static void Menu(string name)
     {
         var menu = Animated(Make("Menu", 0, 0));
-        Add<SceneLoader>(menu);
+        Add<SceneLoader>(menu, s => s.cutScene = name == "Outro" ? 68 : 0); // the Outro's one press turns it into 69
         Add<LevelSelectScript>(menu);
         var gui = Make("GUIMenu", 0, 0);
         foreach (var child in new[] { "Alpha", "Acts", "Act1", "Act2", "Act3" }) Make(child, 0, 0, gui);

@@ -214,7 +214,6 @@ public class JobTests : Play
         Run("click Menu simpleFade");
         Assert.Equal("Act1-1", Application.loadedLevelName);
         Start("Outro");
-        Obj("Menu").GetComponent<SceneLoader>().cutScene = 68;
         Run("click Menu simpleFade");
         Assert.Equal(69, Anim("Menu").GetInteger("Cut"));
         Run("198");
