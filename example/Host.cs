@@ -57,6 +57,7 @@ public static class Host
             if (m == null || m.GetParameters().Length != arguments.Length) continue;
             try { m.Invoke(script, m.GetParameters().Select((p, i) => Convert(arguments[i], p.ParameterType)).ToArray()); }
             catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); } // logged, as Unity logs a button's error
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException) { Console.Error.WriteLine(method + ": " + e.Message); } // an argument that doesn't read as its type
         }
     }
 

@@ -339,5 +339,6 @@ public class JobTests : Play
         Assert.Equal(0.6f, PlayerAt.x, 3);
         Run("click Player controls Action1");
         Assert.Contains("The Cane", Host.Status());
+        Assert.StartsWith("scene=Act1-1", Run("click Player movingRight maybe"));
     }
 }
