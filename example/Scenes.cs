@@ -151,7 +151,7 @@ public static class Scenes
         Box(Make("LedgeWallLeft", 25.5f, 7, tag: "Brick"), 1, 2);
         Box(Make("LedgeWallRight", 54.5f, 7, tag: "Brick"), 1, 2);
         Add<SimpleMoverAI>(Box(Make("Walker", 28, 6.5f), 1, 1, body: true), a => { a.boundaryXLeft = 20; a.boundaryXRight = 34; a.horizSpeed = -0.05f; });
-        Add<SimpleHopperAI>(Box(Make("Hopper", 40, 6.5f), 1, 1, body: true), a => { a.boundaryXLeft = 37; a.boundaryXRight = 43; a.horizSpeed = -0.05f; });
+        Add<SimpleHopperAI>(Box(Make("Hopper", 40, 6.5f), 1, 1, body: true), a => { a.boundaryXLeft = 37; a.boundaryXRight = 43; a.horizSpeed = -0.05f; a.vertForce = 300; });
         Add<HoppingEnemyAI>(Box(Animated(Make("Frog", 48, 6.5f)), 1, 1, body: true), a => { a.boundaryXLeft = 45; a.boundaryXRight = 52; a.vertForce = 300; });
         Add<FlyingEnemyAI>(Box(Animated(Make("Bat", 33, 9)), 1, 1, body: true, gravity: 0.2f),
             a => { a.boundaryXLeft = 28; a.boundaryXRight = 40; a.boundaryYUp = 11; a.boundaryYDown = 8; a.horizSpeed = -0.03f; });

@@ -255,6 +255,7 @@ public class JobTests : Play
         Start("Act1-1");
         var start = new[] { "Ghost", "Cloud", "Bat" }.Select(n => Obj(n).transform.position).ToArray();
         bool walkerTurned = false, dripped = false, dropVanished = false;
+        float hopperTop = 0;
         for (int i = 0; i < 1500; i++)
         {
             Run("1");
@@ -262,10 +263,12 @@ public class JobTests : Play
             Assert.InRange(walker, 26.4f, 34.2f);
             Assert.InRange(Obj("Hopper").transform.position.x, 36.9f, 43.1f);
             walkerTurned |= Obj("Walker").transform.eulerAngles.y == 180f;
+            hopperTop = System.Math.Max(hopperTop, Obj("Hopper").transform.position.y);
             dripped |= Count("DrippyDroplet") == 1;
             dropVanished |= dripped && Count("DrippyDroplet") == 0;
         }
         Assert.True(walkerTurned && dripped && dropVanished);
+        Assert.True(hopperTop > 7.5f, "the hopper jumps off its ledge");
         Assert.All(new[] { "Ghost", "Cloud", "Bat" }.Select((n, i) => (Obj(n).transform.position - start[i]).magnitude > 0.1f), Assert.True);
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -142,5 +143,21 @@ public class RuleTests : Play
         ShowCanvas("UI/CompleteCanvas");
         Assert.Equal(new[] { 1, 0, 0, 0 }, "rygj".Select(k => PlayerPrefs.GetInt("23" + k)));
         Assert.Equal(0, PlayerPrefs.GetInt("11r"));
+    }
+
+    [Fact]
+    public void PatrolsTurnAtTheirBoundsWhateverTheyRoll()
+    {
+        Start("Act1-1");
+        foreach (var (script, left, right) in new (MonoBehaviour, float, float)[] { (Obj("Bat").GetComponent<FlyingEnemyAI>(), 28, 40), (Obj("Lizard").GetComponent<BossLizard>(), 58, 62) })
+        {
+            // Their physics steps alone, many of them, so that every random roll comes up.
+            var step = script.GetType().GetMethod("FixedUpdate", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 50000; i++)
+            {
+                step.Invoke(script, null);
+                Assert.InRange(script.transform.position.x, left - 0.15f, right + 0.15f); // a step or two past a bound at most
+            }
+        }
     }
 }

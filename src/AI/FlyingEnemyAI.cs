@@ -42,8 +42,8 @@ public class FlyingEnemyAI : MonoBehaviour {
 
 	void Start () {
 
-        horizSpeedMax = horizSpeed * 2;
-        horizSpeedMin = horizSpeed / 2;
+        horizSpeedMax = Mathf.Abs(horizSpeed) * 2;
+        horizSpeedMin = Mathf.Abs(horizSpeed) / 2;
 
         vertForceRestore = vertForce;
 
@@ -128,12 +128,12 @@ public class FlyingEnemyAI : MonoBehaviour {
     void move() {
         int whatToDo = UnityEngine.Random.Range(1, 500);
 
-        if(whatToDo == 2 && horizSpeed < horizSpeedMax) {
-            horizSpeed += .01f;
+        if(whatToDo == 2 && Mathf.Abs(horizSpeed) < horizSpeedMax) {
+            horizSpeed = Mathf.MoveTowards(horizSpeed, horizSpeedMax * Mathf.Sign(horizSpeed), .01f);
         }
 
-        if (whatToDo == 3 && horizSpeed > horizSpeedMin) {
-            horizSpeed -= .01f;
+        if (whatToDo == 3 && Mathf.Abs(horizSpeed) > horizSpeedMin) {
+            horizSpeed = Mathf.MoveTowards(horizSpeed, horizSpeedMin * Mathf.Sign(horizSpeed), .01f);
         }
 
         if (whatToDo == 6) {

@@ -70,12 +70,12 @@ public class SimpleHopperAI : MonoBehaviour {
 			horizSpeed = horizSpeed * -1;
 		}
 
-		if (normalCollision.y <= -.9) { //Grounded Hit
+		if (normalCollision.y <= -.9) { //Air Hit
 
 		}
 
-		if (normalCollision.y >= .9) { //Air Hit
-
+		if (normalCollision.y >= .9) { //Grounded Hit
+			grounded = true;
 		}
 
 	}
@@ -121,6 +121,7 @@ public class SimpleHopperAI : MonoBehaviour {
 		transform.position += new Vector3 (0f, 0.3f, 0f); //Ground detect for jump
 		if (grounded) {
 			rb.AddForce (Vector2.up * jumpForce); //Force Thrust
+			grounded = false;
 		}
 	}
 

@@ -114,7 +114,7 @@ public class BossLizard : MonoBehaviour{
       isMove = true;
     }
     if (countVar == 3) {
-      horizFace = 1;
+      horizFace = 1 - horizFace;
       horizSpeed = horizSpeed * -1;
     }
     if (countVar == 6 || countVar == 7) {
