@@ -27,6 +27,10 @@ public class JobTests : Play
         Assert.True(Obj("Player").GetComponent<Rigidbody2D>().velocity.y < rising, "no second jump in the air");
         Run("150");
         Assert.Equal(0.5f, PlayerAt.y, 2);
+        Place("Player", 0, 5); // off a ledge, with no jump
+        Run("10");
+        Run("w");
+        Assert.True(Obj("Player").GetComponent<Rigidbody2D>().velocity.y < 0, "no jump while falling");
         Run("d 100");
         var camera = Obj("Main Camera").transform.position;
         Assert.True(camera.x > 3f && camera.x < PlayerAt.x);

@@ -250,6 +250,9 @@ public class Player : MonoBehaviour {
 		}
 
 		jumpCoolDown--;
+		if (Mathf.Abs (rb.velocity.y) > 1f) { //Off the ground without a jump (a ledge, a bounce): no jump till landing
+			grounded = false;
+		}
 		
 		if(moveRight){
 			controls ("Right");
@@ -420,7 +423,7 @@ public class Player : MonoBehaviour {
 	}
 
 	private void horizontalMove(float horizSpeed){
-		transform.position += new Vector3 (horizSpeed, 0f, 0f);
+		transform.position += new Vector3 (horizSpeed * Time.deltaTime / Time.fixedDeltaTime, 0f, 0f); //horizSpeed per physics step, at any frame rate
 	}
 
 	private void swing(){

@@ -87,6 +87,7 @@ namespace UnityEngine
     public static class Time
     {
         public const float deltaTime = 0.02f;
+        public const float fixedDeltaTime = deltaTime; // one frame is one physics step here
         internal static float time;
     }
 
