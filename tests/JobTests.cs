@@ -312,6 +312,19 @@ public class JobTests : Play
         }
         Assert.True(orbVanished && rockDropped && rockBack);
         Assert.True(Obj("BigSnail").transform.eulerAngles.y == 180f);
+
+        Start("Act1-1");
+        Obj("Rock").GetComponent<RockDropAI>().flightSpeed = 0.05f; // too slow to reach the player's height in time
+        Run("150");
+        Assert.Equal(new Vector3(84, 2.5f, 0), Obj("Rock").transform.position);
+        var log = new System.IO.StringWriter();
+        var stderr = System.Console.Error;
+        System.Console.SetError(log);
+        Run("click Player HeartChange -100");
+        Run("300");
+        System.Console.SetError(stderr);
+        Assert.False(Obj("Player").activeSelf);
+        Assert.DoesNotContain("Exception", log.ToString()); // the rock aims with no player left
     }
 
     [Fact]

@@ -37,10 +37,9 @@ public class RockDropAI : MonoBehaviour {
 	public void startOrb(){
 		player = GameObject.FindGameObjectWithTag ("Player");
 		if (player) {
-			
+			targetPos = new Vector2 (transform.position.x, player.transform.position.y);
 		}
-		targetPos = new Vector2 (transform.position.x, player.transform.position.y);
-		count = timer;
+		count = 100; //100 frames to drop before destructOrb, as when Update starts it
 	}
 	
 	//Restore to original position, exterior
