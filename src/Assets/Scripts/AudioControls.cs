@@ -12,13 +12,13 @@ public class AudioControls : MonoBehaviour {
   int levelInt;
   string levelName;
   string levelNameStripped; //also used for above level determination.
-  AudioSource introSource; //AI: the intro music is from the intro level.
-  AudioSource Act1Source; //AI: The background music for act 1
+  AudioSource introSource; //the intro music is from the intro level.
+  AudioSource Act1Source; //The background music for act 1
   AudioSource Act2Source;
   AudioSource Act3Source;
   AudioSource fireworkSource;
   AudioSource achievementSource;
-  AudioSource boss1Source; //AI: The music for the boss levels
+  AudioSource boss1Source; //The music for the boss levels
   AudioSource bounceSource;
   void Start() {
     DontDestroyOnLoad (this);
@@ -36,7 +36,7 @@ public class AudioControls : MonoBehaviour {
   }
   void Update() {
   }
-  //AI: play a sound from the SFX, such as the firework goal, etc.
+  //play a sound from the SFX, such as the firework goal, etc.
   public void PlaySound(string sound) {
     if (sound == "firework") {
       fireworkSource.Play ();
@@ -68,7 +68,7 @@ public class AudioControls : MonoBehaviour {
       fadeOut (boss1Source);
     }
   }
-  //AI: we determine what level name it is, and based on that level, will queue up the appropriate music
+  //we determine what level name it is, and based on that level, will queue up the appropriate music
   void OnLevelWasLoaded() {
     levelName = Application.loadedLevelName.ToString();
     levelNameStripped = string.Empty;

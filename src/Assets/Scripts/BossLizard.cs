@@ -6,36 +6,36 @@ public class BossLizard : MonoBehaviour{
   /* This creature acts as a boss. It moves back and forth between its boundaries,
    * shoots lizard orbs and attacks with its tongue at set intervals. */
 
-  AudioSource shootSource; //AI: The sound of the creature shooting a lizard orb
-  AudioSource tongueSource; //AI: The sound of the creature attacking with its tongue.
-  public int tongueInterval = 500; //AI: How often the tongue will attack.
-  public int shootInterval = 1000; //AI: How often the lizard will shoot its attack.
-  int tongueCount; //AI: Updating count for when the next tongue attack should occur.
-  int shootCount; //AI: Updating count for when the creature will shoot its attack.
+  AudioSource shootSource; //The sound of the creature shooting a lizard orb
+  AudioSource tongueSource; //The sound of the creature attacking with its tongue.
+  public int tongueInterval = 500; //How often the tongue will attack.
+  public int shootInterval = 1000; //How often the lizard will shoot its attack.
+  int tongueCount; //Updating count for when the next tongue attack should occur.
+  int shootCount; //Updating count for when the creature will shoot its attack.
   public float boundaryXLeft; //How far the lizard will move before heading the other way.
   public float boundaryXRight;
   public bool ignorePlayer = true; //Determines whether the player will technically just run through
   //the boss instead of colliding with it.
-  GameObject objOrb; //AI: This object is the actual lizard orb that is placed and shot into the environment.
+  GameObject objOrb; //This object is the actual lizard orb that is placed and shot into the environment.
 
-  GameObject head; //AI: game object for the lizard head
-  GameObject tongue; //AI: game object for the attacking tongue
-  GameObject smoke; //AI: game object for the creature to act as smoke when shooting
-  protected Animator headAnim, tongueAnim, smokeAnim; //AI: animators for the animation that is occuring
-  bool grounded; //AI: Determines whether or not the creature/object is touching a level platform.
-  Vector2 startPos; //AI: Determines the starting position.
+  GameObject head; //game object for the lizard head
+  GameObject tongue; //game object for the attacking tongue
+  GameObject smoke; //game object for the creature to act as smoke when shooting
+  protected Animator headAnim, tongueAnim, smokeAnim; //animators for the animation that is occuring
+  bool grounded; //Determines whether or not the creature/object is touching a level platform.
+  Vector2 startPos; //Determines the starting position.
   float posX, posY, startPosX;
-  Vector2 endPos; //AI: not actively used.
-  Rigidbody2D rb; //AI: rigidbody declaration.
-  public float horizSpeed = -0.004f; //AI: changes how quickly the creature will horizontally move.
-  public float vertForce = 0.4f; //AI: creature's vertical force.
+  Vector2 endPos; //not actively used.
+  Rigidbody2D rb; //rigidbody declaration.
+  public float horizSpeed = -0.004f; //changes how quickly the creature will horizontally move.
+  public float vertForce = 0.4f; //creature's vertical force.
   bool isPaused;
-  int horizFace = 0; //AI: Which direction the creature is heading.
-  protected Animator animator; //AI: animation attached to the creature
+  int horizFace = 0; //Which direction the creature is heading.
+  protected Animator animator; //animation attached to the creature
   int counter;
-  bool isMove; //AI: Whether the creature should be moving from the idle or moving state.
+  bool isMove; //Whether the creature should be moving from the idle or moving state.
   AudioSource hurtSource;
-  GameObject player; //AI: reference to the player GameObject
+  GameObject player; //reference to the player GameObject
   // Use this for initialization
   void Start () {
     AudioSource[] allAudioSources = (GetComponents<AudioSource>());
@@ -74,7 +74,7 @@ public class BossLizard : MonoBehaviour{
   //Detect collisions between the GameObjects with Colliders attached
   void OnCollisionEnter2D(Collision2D coll) 
   {
-    // AI: collisions with the player are skipped; only environmental collisions
+    // collisions with the player are skipped; only environmental collisions
     // turn the boss around.
     if (coll.gameObject.tag == "Player") {
       return;
@@ -94,7 +94,7 @@ public class BossLizard : MonoBehaviour{
     moves ();
   }
   void horizMove(float horizSpeed) {
-    //AI: Increment/Decrement the creature's position based on the horizontal speed.
+    //Increment/Decrement the creature's position based on the horizontal speed.
     transform.position += new Vector3(horizSpeed,0.0f,0.0f);
   }
   void moves() {
@@ -138,7 +138,7 @@ public class BossLizard : MonoBehaviour{
     StartCoroutine(delayedOrb(.2f));
     shootCount = shootInterval; 
   }
-  //AI: We want a delay to show the orb being 'put' in place instead of just shooting it out.
+  //We want a delay to show the orb being 'put' in place instead of just shooting it out.
   IEnumerator delayedOrb(float delay){
     yield return new WaitForSeconds (delay);
     objOrb = (GameObject)Instantiate (Resources.Load ("Creatures/Enemy/LizardOrb"), new Vector2 (transform.position.x + 1.5f, transform.position.y + 11.5f), Quaternion.identity);
@@ -146,10 +146,10 @@ public class BossLizard : MonoBehaviour{
   /* This function is not being used at the moment since this boss doesn't need any vertical motion.
    * This is here and working in case future functionality requires it.*/
   void verticalMove(float jumpForce) {
-    //AI: adjusting a slight bit for the jump.
+    //adjusting a slight bit for the jump.
     transform.position += new Vector3(0f,0.300f,0f);
 
-    /* AI: If the creature is touching the ground, add an upward force
+    /* If the creature is touching the ground, add an upward force
      * for the creature to jump.*/
     if(grounded){
       rb.AddForce(Vector2.up * jumpForce);

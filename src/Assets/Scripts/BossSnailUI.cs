@@ -6,24 +6,24 @@ public class BossSnailUI : MonoBehaviour {
    * At a set interval it drops three falling droplets at a time; 
    * they do not follow the player. */
 
-  GameObject objDroplet; //AI: Droplet #1
+  GameObject objDroplet; //Droplet #1
   GameObject objDroplet2; // Droplet #2
   GameObject objDroplet3; // Droplet #3
-  public int dripSpeed = 200; //AI: Helps determine how quickly the creature should be dropping down the falling drops
-  int count; //AI: Iteration count to this number through the creature's attacks
-  protected Animator animator; //AI: Handles all animations playing
-  GameObject objPlayer; //AI: Reference to the player used for turning left and right towards the player
-  public float boundaryXLeft; //AI: How far to go left or right before reversing on the horizontal axis
+  public int dripSpeed = 200; //Helps determine how quickly the creature should be dropping down the falling drops
+  int count; //Iteration count to this number through the creature's attacks
+  protected Animator animator; //Handles all animations playing
+  GameObject objPlayer; //Reference to the player used for turning left and right towards the player
+  public float boundaryXLeft; //How far to go left or right before reversing on the horizontal axis
   public float boundaryXRight;
-  int horizFace = 0; //AI: Updated facing position
+  int horizFace = 0; //Updated facing position
   bool isPaused;
-  public float horizSpeed = -0.004f; //AI: Determines how quickly the creature should be moving left/right
-  bool isMove; //AI: Whether the snail creature is idling or moving.
-  int flipCounter; //AI: Decrements to zero to let the creature flip back towards the player
+  public float horizSpeed = -0.004f; //Determines how quickly the creature should be moving left/right
+  bool isMove; //Whether the snail creature is idling or moving.
+  int flipCounter; //Decrements to zero to let the creature flip back towards the player
 
   void Start () {
     droplet ();
-    objPlayer = GameObject.Find ("Player"); //AI: Gets the GameObject Player
+    objPlayer = GameObject.Find ("Player"); //Gets the GameObject Player
     animator = GetComponent<Animator>();
   }
   // Update is called once per frame
@@ -73,11 +73,11 @@ public class BossSnailUI : MonoBehaviour {
     move ();
   }
   void horizMove(float horizSpeed) {
-    //AI: Increment/Decrement the creature's position based on the horizontal speed.
+    //Increment/Decrement the creature's position based on the horizontal speed.
     transform.position += new Vector3(horizSpeed,0.0f,0.0f);
   }
   void move(){
-    /** AI: If the current player position is further on the right than the creature, 
+    /** If the current player position is further on the right than the creature, 
      * and the creature is facing the other way, flip the creature. 
      * Otherwise if the Player is on the left and everything is in check, flip the creature
      * to the other side. **/
@@ -95,7 +95,7 @@ public class BossSnailUI : MonoBehaviour {
         horizSpeed = horizSpeed * -1;
       }
     }
-    //AI: random number
+    //random number
     int countVar = UnityEngine.Random.Range (1, 100);
     // If the creature is in the idle state
     if (countVar == 2) {
@@ -112,7 +112,7 @@ public class BossSnailUI : MonoBehaviour {
 
   }
   void droplet() {
-    //AI: Initializes the falling droplets to an inactive state to prepare them for usage
+    //Initializes the falling droplets to an inactive state to prepare them for usage
     objDroplet = (GameObject)Instantiate (Resources.Load ("Creatures/Enemy/SnailRain"), transform.position, Quaternion.identity);
     objDroplet2 = (GameObject)Instantiate (Resources.Load ("Creatures/Enemy/SnailRain"), transform.position, Quaternion.identity);
     objDroplet3 = (GameObject)Instantiate (Resources.Load ("Creatures/Enemy/SnailRain"), transform.position, Quaternion.identity);
@@ -122,11 +122,11 @@ public class BossSnailUI : MonoBehaviour {
     objDroplet3.SetActive (false);
   }
   void drip(){
-    //AI: Repositions the falling droplets above the area and activates them
+    //Repositions the falling droplets above the area and activates them
     animator.SetTrigger ("isCatapult");
     float oneX = 0.0f;
     int dropOne = UnityEngine.Random.Range (1, 9);
-    /* AI: dropOne randomly chooses an x position within the specified area, and determines which 
+    /* dropOne randomly chooses an x position within the specified area, and determines which 
     * offset static location for the other two to be dropped.*/
     if (dropOne == 3) {
       oneX -= 3.0f;

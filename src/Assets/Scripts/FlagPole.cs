@@ -51,7 +51,7 @@ public class FlagPole : MonoBehaviour {
         //Then set that act's finished value to 1
         PlayerPrefs.SetInt (actName+"s", 1);
       }
-      //AI: Raise the flag and fade the music while playing the completion sound.
+      //Raise the flag and fade the music while playing the completion sound.
       animator.SetBool("isRaise", true);
       objFirework = (GameObject)Instantiate(Resources.Load("Effects/Firework"), new Vector2(transform.position.x+1f,transform.position.y-2f), Quaternion.identity);
       bgm.GetComponent<AudioControls> ().FadeAllFast ();
@@ -62,7 +62,7 @@ public class FlagPole : MonoBehaviour {
       StartCoroutine(delayedPlayerDeactivate(5f));
     }
   }
-  //AI: Want to delay some of the effects from occuring all at once.
+  //Want to delay some of the effects from occuring all at once.
   IEnumerator delayedAchievementSound(float delay){
     yield return new WaitForSeconds(delay);
     bgm.GetComponent<AudioControls> ().PlaySound ("achievement");
