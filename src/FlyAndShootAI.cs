@@ -111,8 +111,7 @@ public class FlyAndShootAI : MonoBehaviour {
 
         birdOrb.GetComponent<floatTowardExplodeAI>().startOrb();
 
-        ExplosionHandler eHandle = birdOrb.GetComponentInChildren<ExplosionHandler>();
-        eHandle.active(true);
+        birdOrb.GetComponentInChildren<ExplosionHandler>().active(true);
 
 
     }

@@ -74,7 +74,7 @@ public class LevelCompleteGameOver : MonoBehaviour {
     }
 
     void setItemIconsinUI() {
-        levelName = Application.loadedLevelName.ToString();
+        levelName = Application.loadedLevelName;
         //strip non-numbers
         this.levelNameStripped = string.Empty;
         Regex r = new Regex("(([0-9]\\.*)*[0-9])");
@@ -117,9 +117,7 @@ public class LevelCompleteGameOver : MonoBehaviour {
 
     public void facebook()
     {
-        string shareLink = "http://www.facebook.com/solrevex";
-
-        Application.OpenURL(shareLink);
+        Application.OpenURL("http://www.facebook.com/solrevex");
     }
 
     public void retryGamePlay() {

@@ -91,7 +91,7 @@ public class FlyingEnemyAI : MonoBehaviour {
 
 
 
-        Vector3 cubeNormal = (Vector3)coll.contacts[0].normal;
+        Vector3 cubeNormal = coll.contacts[0].normal;
 
 
         if (cubeNormal.x >= 0.9f && horizFace == 0)

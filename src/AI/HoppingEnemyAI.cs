@@ -69,7 +69,7 @@ public class HoppingEnemyAI : MonoBehaviour {
 
 
 
-        Vector3 cubeNormal = (Vector3)coll.contacts[0].normal;
+        Vector3 cubeNormal = coll.contacts[0].normal;
 
 
         if (cubeNormal.x >= 0.9f && horizFace == 0)

@@ -129,7 +129,7 @@ public class Player : MonoBehaviour {
 		
 		gameObject.SetActive(false);
 				
-		GameObject byeCanvas = (GameObject)Instantiate (Resources.Load("UI/GameOverCanvas"), transform.position, Quaternion.identity);
+		Instantiate (Resources.Load("UI/GameOverCanvas"), transform.position, Quaternion.identity);
 
 	}
 

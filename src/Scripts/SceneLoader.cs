@@ -33,9 +33,7 @@ public class SceneLoader : MonoBehaviour {
 	}
 
 	public void facebook(){
-		string facebook = "http://www.facebook.com/examplegamepage";
-		
-		Application.OpenURL(facebook);
+		Application.OpenURL("http://www.facebook.com/examplegamepage");
 
 	}
 

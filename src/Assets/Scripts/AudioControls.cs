@@ -70,7 +70,7 @@ public class AudioControls : MonoBehaviour {
   }
   //we determine what level name it is, and based on that level, will queue up the appropriate music
   void OnLevelWasLoaded() {
-    levelName = Application.loadedLevelName.ToString();
+    levelName = Application.loadedLevelName;
     levelNameStripped = string.Empty;
     Regex regexObj = new Regex(@"(([0-9]\.*)*[0-9])");
     foreach (Match match in regexObj.Matches(levelName))
@@ -80,7 +80,7 @@ public class AudioControls : MonoBehaviour {
     //Levels 1 - 14 are Act 1
     //Levels 20 - 24 are Act 2
     //Levels 30 - 34 are Act 3
-    levelName = Application.loadedLevelName.ToString();
+    levelName = Application.loadedLevelName;
     int.TryParse (levelNameStripped, out levelInt);
     if (levelInt >= 1 & levelInt <= 19) {
       //fade out

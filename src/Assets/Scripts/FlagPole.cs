@@ -24,7 +24,7 @@ public class FlagPole : MonoBehaviour {
     if (coll.gameObject.tag == "Player") {
       // When the Player collides with the flag, we want to parse the current level/act number and 
       // input a 1 value into the player preferences. 
-      levelName = Application.loadedLevelName.ToString();
+      levelName = Application.loadedLevelName;
       levelNameStripped = string.Empty;
       Regex regexObj = new Regex(@"(([0-9]\.*)*[0-9])");
       foreach (Match match in regexObj.Matches(levelName))
