@@ -44,7 +44,7 @@ public class Player : MonoBehaviour {
 	private Rigidbody2D rb; //For jump and physics collision
 	private Rigidbody2D rbProjectile; //Spell projectile physics
 	private int jumpCoolDown; //jump cooldown
-	private int i; //Items count variable
+	private int itemCount; //Items count variable
 	private bool isPaused; //Upon death trigger
 	protected Animator animator; //Player Animator
 	protected Animator scrollAnimator; //Scrollscreen Animator
@@ -576,12 +576,12 @@ public class Player : MonoBehaviour {
 
 	private void decItem(){
 
-		i = int.Parse(mainCanvasTextValues[0].text);
-		i--; 
+		itemCount = int.Parse(mainCanvasTextValues[0].text);
+		itemCount--; 
 
-		if (i >= 1) {
-			mainCanvasTextValues[0].text = i.ToString ();
-		}else if (i <= 0) {
+		if (itemCount >= 1) {
+			mainCanvasTextValues[0].text = itemCount.ToString ();
+		}else if (itemCount <= 0) {
 			itemAnimator.SetTrigger ("isNoItem");
 			mainCanvasTextValues[0].text = string.Empty;
 			isNoItem = true;

@@ -73,11 +73,11 @@ public class SimpleMoverAI : MonoBehaviour {
 			horizSpeed = horizSpeed * -1;
 		}
 
-		if (normalCollision.y <= -.9) { //Grounded Hit
+		if (normalCollision.y <= -.9) { //Air Hit
 
 		}
 
-		if (normalCollision.y >= .9) { //Air Hit
+		if (normalCollision.y >= .9) { //Grounded Hit
 
 		}
 
